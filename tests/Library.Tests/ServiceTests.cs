@@ -32,7 +32,7 @@ INSERT INTO Announcements (Title, PublishDate) SELECT seq, CURDATE() - INTERVAL 
 
         static object Execute(string sql)
         {
-            using (MySqlConnection objConnection = new MySqlConnection(Environment.GetEnvironmentVariable("GALTARIA_DB") ?? "Server=localhost;Database=galtaria;User ID=galtaria;Password=galtaria"))
+            using (MySqlConnection objConnection = new MySqlConnection(DataService.connectionString))
             {
                 objConnection.Open();
                 return new MySqlCommand(sql, objConnection).ExecuteScalar();

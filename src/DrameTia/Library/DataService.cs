@@ -7,7 +7,7 @@ namespace GaltaRia.Library
 {
     public class DataService
     {
-        static string connectionString = Environment.GetEnvironmentVariable("GALTARIA_DB") ?? "Server=localhost;Database=galtaria;User ID=galtaria;Password=galtaria";
+        internal static string connectionString = Environment.GetEnvironmentVariable("GALTARIA_DB") ?? "Server=localhost;Database=galtaria;User ID=galtaria;Password=galtaria";
 
         /*
          * Name :OpenCommand
